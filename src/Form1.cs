@@ -91,6 +91,7 @@ namespace WindowsForms3
             this.progressBar1.Minimum = 1;
             this.progressBar1.Name = "progressBar1";
             this.progressBar1.Size = new System.Drawing.Size(472, 25);
+            this.progressBar1.Step = 1;
             this.progressBar1.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
             this.progressBar1.TabIndex = 1;
             this.progressBar1.Value = 1;
@@ -103,6 +104,7 @@ namespace WindowsForms3
             this.progressBar2.Minimum = 1;
             this.progressBar2.Name = "progressBar2";
             this.progressBar2.Size = new System.Drawing.Size(472, 26);
+            this.progressBar2.Step = 1;
             this.progressBar2.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
             this.progressBar2.TabIndex = 2;
             this.progressBar2.Value = 1;
@@ -115,6 +117,7 @@ namespace WindowsForms3
             this.progressBar3.Minimum = 1;
             this.progressBar3.Name = "progressBar3";
             this.progressBar3.Size = new System.Drawing.Size(471, 27);
+            this.progressBar3.Step = 1;
             this.progressBar3.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
             this.progressBar3.TabIndex = 3;
             this.progressBar3.Value = 1;
@@ -127,6 +130,7 @@ namespace WindowsForms3
             this.progressBar4.Minimum = 1;
             this.progressBar4.Name = "progressBar4";
             this.progressBar4.Size = new System.Drawing.Size(469, 32);
+            this.progressBar4.Step = 1;
             this.progressBar4.Style = System.Windows.Forms.ProgressBarStyle.Continuous;
             this.progressBar4.TabIndex = 4;
             this.progressBar4.Value = 1;
@@ -236,9 +240,6 @@ namespace WindowsForms3
 				// another rather than side by side.
 				for(int i=1; i<= target.progressBar1.Maximum; i++)
 				{
-					// Step is left at the ProgressBar default of 10, so with Minimum 1 and Maximum
-					// 10 the first call already clamps Value to 10, and the remaining calls leave
-					// it there.
 					target.progressBar1.PerformStep();
 					//Sleep to throttle the progress bar slow enough for you to watch it move.
 					Thread.Sleep(80);
