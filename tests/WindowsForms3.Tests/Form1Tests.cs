@@ -1,6 +1,7 @@
 namespace WindowsForms3.Tests
 {
 	using System;
+	using System.Linq;
 	using System.Threading;
 	using System.Windows.Forms;
 	using Xunit;
@@ -67,7 +68,7 @@ namespace WindowsForms3.Tests
 				Click(form, "StartAll");
 				for(int n = 1; n <= 4; n++)
 					Assert.Equal(Bar(form, n).Minimum, Bar(form, n).Value);
-				Pump(() => Bar(form, 1).Value + Bar(form, 2).Value + Bar(form, 3).Value + Bar(form, 4).Value == 40);
+				Pump(() => Enumerable.Range(1, 4).All(n => Bar(form, n).Value == Bar(form, n).Maximum));
 				for(int n = 1; n <= 4; n++)
 					Assert.Equal(Bar(form, n).Maximum, Bar(form, n).Value);
 			}
