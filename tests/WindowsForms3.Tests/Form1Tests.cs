@@ -129,6 +129,7 @@ namespace WindowsForms3.Tests
 					}
 					while(seen < bar.Maximum);
 				});
+				watcher.IsBackground = true;
 				Click(form, "ButtonT2");
 				watcher.Start();
 				Pump(() => bar.Value == bar.Maximum);
