@@ -225,25 +225,30 @@ namespace WindowsForms3
 			targetArg = null;
 
 			// Called first on a worker thread, where InvokeRequired is true, so the method
-			// re-enters itself on the window's thread through Invoke. The worker stays blocked in
-			// Invoke until that second call returns.
+			// re-enters itself on the window's thread through Invoke once for each step, and the
+			// worker sleeps between steps, leaving the window free.
 			if(target.progressBar1.InvokeRequired)
 			{
 				progressCallback = new ProgressBarCallback(SafeThread1);
 				targetArg = new object[]{target};
-				target.Invoke(progressCallback,targetArg);
-			}
-			else
-			{
-				// This loop runs on the window's thread, so each 80 ms sleep holds up the whole
-				// window. Ten steps take about 800 ms, and bars started together fill one after
-				// another rather than side by side.
 				for(int i=1; i<= target.progressBar1.Maximum; i++)
 				{
-					target.progressBar1.PerformStep();
+					try
+					{
+						target.Invoke(progressCallback,targetArg);
+					}
+					catch(InvalidOperationException)
+					{
+						// The window was closed before the bar was full, so this worker ends here.
+						return;
+					}
 					//Sleep to throttle the progress bar slow enough for you to watch it move.
 					Thread.Sleep(80);
 				}
+			}
+			else
+			{
+				target.progressBar1.PerformStep();
 			}
 		}
 
@@ -261,16 +266,23 @@ namespace WindowsForms3
 			{
 				progressCallback = new ProgressBarCallback(SafeThread2);
 				targetArg = new object[]{target};
-				target.Invoke(progressCallback,targetArg);
-			}
-			else
-			{
 				for(int i=1; i<= target.progressBar2.Maximum; i++)
 				{
-					target.progressBar2.PerformStep();
+					try
+					{
+						target.Invoke(progressCallback,targetArg);
+					}
+					catch(InvalidOperationException)
+					{
+						return;
+					}
 					//Sleep to throttle the progress bar slow enough for you to watch it move.
 					Thread.Sleep(80);
 				}
+			}
+			else
+			{
+				target.progressBar2.PerformStep();
 			}
 		}
 
@@ -288,16 +300,23 @@ namespace WindowsForms3
 			{
 				progressCallback = new ProgressBarCallback(SafeThread3);
 				targetArg = new object[]{target};
-				target.Invoke(progressCallback,targetArg);
-			}
-			else
-			{
 				for(int i=1; i<= target.progressBar3.Maximum; i++)
 				{
-					target.progressBar3.PerformStep();
+					try
+					{
+						target.Invoke(progressCallback,targetArg);
+					}
+					catch(InvalidOperationException)
+					{
+						return;
+					}
 					//Sleep to throttle the progress bar slow enough for you to watch it move.
 					Thread.Sleep(80);
 				}
+			}
+			else
+			{
+				target.progressBar3.PerformStep();
 			}
 		}
 
@@ -315,16 +334,23 @@ namespace WindowsForms3
 			{
 				progressCallback = new ProgressBarCallback(SafeThread4);
 				targetArg = new object[]{target};
-				target.Invoke(progressCallback,targetArg);
-			}
-			else
-			{
 				for(int i=1; i<= target.progressBar4.Maximum; i++)
 				{
-					target.progressBar4.PerformStep();
+					try
+					{
+						target.Invoke(progressCallback,targetArg);
+					}
+					catch(InvalidOperationException)
+					{
+						return;
+					}
 					//Sleep to throttle the progress bar slow enough for you to watch it move.
 					Thread.Sleep(80);
 				}
+			}
+			else
+			{
+				target.progressBar4.PerformStep();
 			}
 		}
 
@@ -392,8 +418,8 @@ namespace WindowsForms3
 		}
 
 		/// <summary>
-		/// Restarts only bar 1. A second click while it is still filling queues another full run
-		/// behind the first on the window's thread.
+		/// Restarts only bar 1. A second click while it is still filling sets it back and starts
+		/// another worker beside the first.
 		/// </summary>
 		private void ButtonT1_Click(object sender, System.EventArgs e)
 		{

@@ -68,10 +68,31 @@ namespace WindowsForms3.Tests
 				Click(form, "StartAll");
 				for(int n = 1; n <= 4; n++)
 					Assert.Equal(Bar(form, n).Minimum, Bar(form, n).Value);
+				Pump(() => Enumerable.Range(1, 4).All(n => Bar(form, n).Value > Bar(form, n).Minimum));
+				for(int n = 1; n <= 4; n++)
+					Assert.True(Bar(form, n).Value < Bar(form, n).Maximum, "the bars filled one after another");
 				Pump(() => Enumerable.Range(1, 4).All(n => Bar(form, n).Value == Bar(form, n).Maximum));
 				for(int n = 1; n <= 4; n++)
 					Assert.Equal(Bar(form, n).Maximum, Bar(form, n).Value);
 			}
+		}
+
+		[Fact]
+		public void CloseWhileTheBarsFillEndsTheWorkersWithoutAnError()
+		{
+			Exception thrown = null;
+			UnhandledExceptionEventHandler record = (sender, e) => thrown = (Exception)e.ExceptionObject;
+			AppDomain.CurrentDomain.UnhandledException += record;
+			Form1 form = new Form1();
+			form.Show();
+			Click(form, "StartAll");
+			Pump(() => Bar(form, 1).Value > Bar(form, 1).Minimum);
+			Click(form, "Close");
+			DateTime end = DateTime.Now.AddSeconds(1);
+			Pump(() => DateTime.Now > end);
+			AppDomain.CurrentDomain.UnhandledException -= record;
+			Assert.True(form.IsDisposed);
+			Assert.Null(thrown);
 		}
 
 		[Theory]
