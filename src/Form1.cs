@@ -216,13 +216,11 @@ namespace WindowsForms3
 		private static void SafeThread1(Object obj)
 		{
 
-			Form1 target = null;
+			Form1 target;
 			ProgressBarCallback progressCallback;
 			object[] targetArg;
 
 			target = (Form1)obj;
-			progressCallback = null;
-			targetArg = null;
 
 			// Called first on a worker thread, where InvokeRequired is true, so the method
 			// re-enters itself on the window's thread through Invoke once for each step, and the
@@ -254,13 +252,11 @@ namespace WindowsForms3
 
 		private static void SafeThread2(Object obj)
 		{
-			Form1 target = null;
+			Form1 target;
 			ProgressBarCallback progressCallback;
 			object[] targetArg;
 
 			target = (Form1)obj;
-			progressCallback = null;
-			targetArg = null;
 
 			if(target.progressBar2.InvokeRequired)
 			{
@@ -288,13 +284,11 @@ namespace WindowsForms3
 
 		private static void SafeThread3(Object obj)
 		{
-			Form1 target = null;
+			Form1 target;
 			ProgressBarCallback progressCallback;
 			object[] targetArg;
 
 			target = (Form1)obj;
-			progressCallback = null;
-			targetArg = null;
 
 			if(target.progressBar3.InvokeRequired)
 			{
@@ -322,13 +316,11 @@ namespace WindowsForms3
 
 		private static void SafeThread4(Object obj)
 		{
-			Form1 target = null;
+			Form1 target;
 			ProgressBarCallback progressCallback;
 			object[] targetArg;
 
 			target = (Form1)obj;
-			progressCallback = null;
-			targetArg = null;
 
 			if(target.progressBar4.InvokeRequired)
 			{
@@ -381,10 +373,6 @@ namespace WindowsForms3
 		private void Start_Click(object sender, System.EventArgs e)
 		{
 			Thread thread1, thread2, thread3, thread4;
-			thread1 = null;
-			thread2 = null;
-			thread3 = null;
-			thread4 = null;
 
 			//Make sure your starting point is clear.
 			progressBar1.Value = 1;
@@ -423,7 +411,7 @@ namespace WindowsForms3
 		/// </summary>
 		private void ButtonT1_Click(object sender, System.EventArgs e)
 		{
-			Thread thread1 = null;
+			Thread thread1;
 			//Set your starting point.
 			progressBar1.Value = 1;
 			//Sleep for a little bit to clear the GUI.
@@ -436,7 +424,7 @@ namespace WindowsForms3
 
 		private void ButtonT2_Click(object sender, System.EventArgs e)
 		{
-			Thread thread2 = null;
+			Thread thread2;
 
 			progressBar2.Value = 1;
 			Thread.Sleep(200);
@@ -447,7 +435,7 @@ namespace WindowsForms3
 
 		private void ButtonT3_Click(object sender, System.EventArgs e)
 		{
-			Thread thread3 = null;
+			Thread thread3;
 
 			progressBar3.Value = 1;
 			Thread.Sleep(200);
@@ -458,7 +446,7 @@ namespace WindowsForms3
 
 		private void ButtonT4_Click(object sender, System.EventArgs e)
 		{
-			Thread thread4 = null;
+			Thread thread4;
 
 			progressBar4.Value = 1;
 			Thread.Sleep(200);
